@@ -15,7 +15,7 @@ public class Scene
     readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
     public readonly GameObject playArea, scoreText, nameText, menu, scoreKeeper;
 
-    public Scene()
+    public Scene(string scoreURL)
     {
         Time.deltaTime = FrameTime;
 
@@ -56,6 +56,10 @@ public class Scene
         core.menuObject = menu;
 
         scoreKeeper = Add("score keeper");
+        ScoreKeeper keeper = scoreKeeper.AddComponent<ScoreKeeper>();
+        keeper.scoreObject = scoreText;
+        keeper.nameObject = nameText;
+        keeper.scoreURL = scoreURL;
         core.scoreKeeper = scoreKeeper;
 
         SendToAll("Awake");
@@ -142,9 +146,10 @@ public class Scene
 
 public static class Program
 {
-    public static void Main()
+    /// <summary>The one argument is the scoring address, by default a score server on this machine.</summary>
+    public static void Main(string[] args)
     {
-        Scene scene = new Scene();
+        Scene scene = new Scene(args.Length > 0 ? args[0] : "http://127.0.0.1:8085/");
         string line;
         while ((line = Console.ReadLine()) != null)
             scene.Command(line);

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +15,8 @@ using Xunit;
 public class GameTests
 {
     Scene scene;
+    // Nothing listens there: a lost game's post is refused, unless a test listens elsewhere.
+    string scoreURL = "http://127.0.0.1:1/";
 
     /// <summary>Runs the commands and returns what the example printed.</summary>
     string Do(params string[] commands)
@@ -21,7 +26,7 @@ public class GameTests
         Console.SetOut(output);
         try
         {
-            scene ??= new Scene();
+            scene ??= new Scene(scoreURL);
             foreach (string command in commands)
                 scene.Command(command);
         }
@@ -42,11 +47,10 @@ public class GameTests
         return Sounds(Do("wait 1"))[0];
     }
 
-    string Lose_First_Round()
-    {
-        string step = Play_First_Round();
-        return Do("press " + new[] { "red", "green", "blue", "yellow" }.First(button => button != step));
-    }
+    string Press_Other_Than(string step) =>
+        Do("press " + new[] { "red", "green", "blue", "yellow" }.First(button => button != step));
+
+    string Lose_First_Round() => Press_Other_Than(Play_First_Round());
 
     [Fact]
     public void Main_menu_shows_1P_the_name_field_the_scoring_link_and_credits()
@@ -147,5 +151,31 @@ public class GameTests
 
         scene.playArea.SendMessage("Clear_Saved_Game");
         Assert.Contains("score: -1", Do("wait 0.02"));
+    }
+
+    [Fact]
+    public void A_game_lost_after_a_round_won_posts_the_typed_name_and_the_score_to_the_scoring()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        scoreURL = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        using HttpListener listener = new HttpListener();
+        listener.Prefixes.Add(scoreURL);
+        listener.Start();
+        Task<string> posted = Task.Run(() =>
+        {
+            HttpListenerContext context = listener.GetContext();
+            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+            context.Response.Close();
+            return body;
+        });
+
+        Do("type Ann Lee");
+        string step = Play_First_Round();
+        Assert.Contains("score: 1", Do("press " + step, "wait 2"));
+        Press_Other_Than(step);
+        Assert.True(posted.Wait(5000));
+        Assert.Equal("name=Ann+Lee&score=1", posted.Result);
     }
 }

@@ -2,6 +2,7 @@
 // scripts call, enough for them to run, plus the few that the example needs to drive them (names,
 // screen size, deltaTime, a click or typed text handed in). It decides no rule of the game.
 using System.Collections.Generic;
+using System.Net.Http;
 using System.Reflection;
 
 namespace UnityEngine
@@ -262,6 +263,34 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             System.Console.WriteLine("open " + url);
+        }
+    }
+
+    public class WWWForm
+    {
+        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+        public void AddField(string fieldName, string value)
+        {
+            fields.Add(new KeyValuePair<string, string>(fieldName, value));
+        }
+    }
+
+    /// <summary>Posts the form at once and waits for the answer; a failed post is written to stderr.</summary>
+    public class WWW
+    {
+        static readonly HttpClient client = new HttpClient();
+
+        public WWW(string url, WWWForm form)
+        {
+            try
+            {
+                client.PostAsync(url, new FormUrlEncodedContent(form.fields)).GetAwaiter().GetResult().EnsureSuccessStatusCode();
+            }
+            catch (System.Exception e)
+            {
+                System.Console.Error.WriteLine("WWW " + url + ": " + e.Message);
+            }
         }
     }
 
