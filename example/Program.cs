@@ -13,7 +13,8 @@ public class Scene
 
     readonly List<GameObject> objects = new List<GameObject>();
     readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
-    public readonly GameObject playArea, scoreText, nameText, menu, scoreKeeper;
+    readonly GameObject scoreText, nameText;
+    public readonly GameObject playArea;
 
     public Scene(string scoreURL)
     {
@@ -45,7 +46,7 @@ public class Scene
         nameText = Add("name text");
         nameText.AddComponent<GUIText>();
 
-        menu = Add("menu");
+        GameObject menu = Add("menu");
         MenuScreens screens = menu.AddComponent<MenuScreens>();
         screens.simonObject = playArea;
         screens.nameObject = nameText;
@@ -55,7 +56,7 @@ public class Scene
                 field.SetValue(screens, new Texture2D(64, 32) { name = field.Name.Replace("GUI_", "") });
         core.menuObject = menu;
 
-        scoreKeeper = Add("score keeper");
+        GameObject scoreKeeper = Add("score keeper");
         ScoreKeeper keeper = scoreKeeper.AddComponent<ScoreKeeper>();
         keeper.scoreObject = scoreText;
         keeper.nameObject = nameText;

@@ -46,7 +46,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
-            foreach (Component component in components.ToArray())
+            foreach (Component component in components)
             {
                 if (!(component is MonoBehaviour))
                     continue;
