@@ -192,9 +192,7 @@ public class MenuScreens : MonoBehaviour
 		}
 			// The text field caps the name at 25 characters.
 			stringToEdit = GUI.TextField(new Rect(center_x, Centered_Y(Proportional_Height(GUI_1P)) + 80, 100, 25), stringToEdit, 25);
-        // The step uses GUI_Multi's width even though GUI_1P sits to the left, so the Credits
-        // position depends on GUI_Multi being assigned.
-        center_x += Proportional_Width(GUI_Multi) + button_spacing;
+        center_x += Proportional_Width(GUI_1P) + button_spacing;
         if (Render_Button(center_x, Centered_Y(Proportional_Height(GUI_Credits)), GUI_Credits))
         {
             current_screen = 3;
@@ -230,9 +228,8 @@ public class MenuScreens : MonoBehaviour
 
     private void Render_Screen_4()
     {
-        // Only one spacing is added for three buttons, yet two gaps are inserted below.
         int new_width = Proportional_Width(GUI_Cont) + Proportional_Width(GUI_New) + Proportional_Width(GUI_Clear);
-        new_width += button_spacing * 1;
+        new_width += button_spacing * 2;
 
         int center_x = Centered_X(new_width);
         if (Render_Button(center_x, Centered_Y(Proportional_Height(GUI_Cont)), GUI_Cont))

@@ -235,13 +235,14 @@ public class SimonCore : MonoBehaviour {
     void Clear_Saved_Game()
     {
         Clear_Sequence();
+        PlayerPrefs.DeleteKey("Player Level");
     }
 
 
     void SaveTheGame()
     {
-        // Saves the playback index at the moment of the call.
-        PlayerPrefs.SetInt("Player Level", current_playback_step);
+        // Saves the level reached: the sequence length at the moment of the call.
+        PlayerPrefs.SetInt("Player Level", total_sequence_steps);
     }
 
     void LoadTheGame()

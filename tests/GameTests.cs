@@ -121,15 +121,15 @@ public class GameTests
     }
 
     [Fact]
-    public void Yes_saves_the_level_and_returns_to_the_main_menu()
+    public void A_round_won_saves_the_level_and_Yes_quits_to_the_main_menu()
     {
-        PlayerPrefs.SetInt("Player Level", 7);
-        Lose_First_Round();
-        Assert.Equal(7, PlayerPrefs.GetInt("Player Level"));
+        string step = Play_First_Round();
+        Do("press " + step);
+        Assert.Equal(1, PlayerPrefs.GetInt("Player Level"));
 
+        Do("wait 2");
+        Press_Other_Than(step);
         Assert.Contains("screen: button 1P", Do("click Yes"));
-        // The level saved is the playback index, 0 once a sequence has been played.
-        Assert.Equal(0, PlayerPrefs.GetInt("Player Level"));
     }
 
     [Fact]

@@ -308,6 +308,11 @@ namespace UnityEngine
         {
             ints[key] = value;
         }
+
+        public static void DeleteKey(string key)
+        {
+            ints.Remove(key);
+        }
     }
 
     public static class Random
