@@ -83,16 +83,16 @@ public class SimonCore : MonoBehaviour {
 	}
 	
 
-    private int getSavedGame;
+    private int saved_level;
     void Awake()
     {
         // PlayerPrefs.GetInt returns 0 when the key has never been saved.
-        getSavedGame = PlayerPrefs.GetInt("Player Level");
+        saved_level = PlayerPrefs.GetInt("Player Level");
     }
     void Start()
     {
 		
-	getSavedGame = PlayerPrefs.GetInt("Player Level");
+	saved_level = PlayerPrefs.GetInt("Player Level");
         min_sequence_playback_step_delay = 0.10f;
         max_sequence_playback_step_delay = 0.50f;
         current_sequence_playback_step_delay = max_sequence_playback_step_delay;
@@ -100,7 +100,7 @@ public class SimonCore : MonoBehaviour {
         sequence_playback_timer = 0.0f;
 
         // The saved level goes into the playback index, not into the sequence length.
-        current_playback_step = getSavedGame;
+        current_playback_step = saved_level;
 
         num_buttons = 4;
         sequence_steps = new int[MAX_SEQUENCE_STEPS];
@@ -247,8 +247,8 @@ public class SimonCore : MonoBehaviour {
 
     void LoadTheGame()
     {
-        getSavedGame = PlayerPrefs.GetInt("Player Level");
-        current_playback_step = getSavedGame;
+        saved_level = PlayerPrefs.GetInt("Player Level");
+        current_playback_step = saved_level;
     }
 
 
