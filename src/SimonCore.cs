@@ -115,8 +115,7 @@ public class SimonCore : MonoBehaviour {
         ready_for_next_round = false;
 		
 		
-		string displayScore = total_sequence_steps.ToString();
-		scoreObject.guiText.text = displayScore;
+		scoreObject.guiText.text = total_sequence_steps.ToString();
 
         // A speed of 0 plus a rewind keeps the "open" animation at its first frame until a game is
         // opened.
@@ -276,7 +275,7 @@ public class SimonCore : MonoBehaviour {
             current_sequence_playback_step_delay = min_sequence_playback_step_delay;
         else
         {
-            float timestep = (float)(total_sequence_steps) / (float)(num_steps_to_max_playback_speed);
+            float timestep = (float)total_sequence_steps / num_steps_to_max_playback_speed;
             float reverse_timestep = 1.0f - timestep;
 
             // The delay slides linearly from 0.5 s to 0.1 s over 20 steps. At 10 steps it is
@@ -426,14 +425,12 @@ public class SimonCore : MonoBehaviour {
 
     void Update_Sequence_Playback_Timer()
     {
+        sequence_playback_timer += Time.deltaTime;
+        if (sequence_playback_timer >= current_sequence_playback_step_delay)
         {
-            sequence_playback_timer += Time.deltaTime;
-            if (sequence_playback_timer >= current_sequence_playback_step_delay)
-            {
-                sequence_playback_timer = 0.0f;
-                Advance_Sequence_Playback();
-            }
-        }        
+            sequence_playback_timer = 0.0f;
+            Advance_Sequence_Playback();
+        }
     }
 
 
@@ -540,8 +537,7 @@ public class SimonCore : MonoBehaviour {
     {
 		
 		// Shows the sequence length minus one, so it reads -1 before the first step is added.
-		string displayScore = (total_sequence_steps - 1).ToString();
-		scoreObject.guiText.text = displayScore;
+		scoreObject.guiText.text = (total_sequence_steps - 1).ToString();
 		
         if (!game_area_open)
         {
