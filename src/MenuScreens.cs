@@ -131,12 +131,12 @@ public class MenuScreens : MonoBehaviour
     {
         // Scales the texture width by Screen.width/400. Each axis scales on its own, so aspect
         // ratio is only kept on square screens.
-        return (int)(((float)tex.width) * (Screen.width / 400.0f));
+        return (int)(tex.width * (Screen.width / 400.0f));
     }
 
     private int Proportional_Height(Texture2D tex)
     {
-        return (int)(((float)tex.height) * (Screen.height / 400.0f));
+        return (int)(tex.height * (Screen.height / 400.0f));
     }
 
 
@@ -255,14 +255,14 @@ public class MenuScreens : MonoBehaviour
 
     private void Render_Screen_9()
     {
-        int button_width = Proportional_Width(GUI_Yes) + Proportional_Width(GUI_No);
-        button_width += button_spacing * 1;
+        int new_width = Proportional_Width(GUI_Yes) + Proportional_Width(GUI_No);
+        new_width += button_spacing * 1;
 
-        int button_height = Proportional_Height(GUI_Yes) + Proportional_Height(GUI_Confirm);
-        button_height += button_spacing * 1;
+        int new_height = Proportional_Height(GUI_Yes) + Proportional_Height(GUI_Confirm);
+        new_height += button_spacing * 1;
 
-        int button_x = Centered_X(button_width);
-        int button_y = Centered_Y(button_height);
+        int button_x = Centered_X(new_width);
+        int button_y = Centered_Y(new_height);
 
         Render_Box(Centered_X(Proportional_Width(GUI_Confirm)), button_y, GUI_Confirm);
         button_y += Proportional_Height(GUI_Confirm) + button_spacing;
