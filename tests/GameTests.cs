@@ -11,7 +11,7 @@ using Xunit;
 // The engine's statics (PlayerPrefs, GUI, the console) are shared: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job played through the example's scene with the input a user gives.</summary>
+/// <summary>The game played through the example's scene with the input a user gives.</summary>
 public class GameTests
 {
     Scene scene;
